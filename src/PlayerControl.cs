@@ -308,23 +308,21 @@ public class PlayerControl : MonoBehaviour
     }
     private void MoveControl()
     {
-        // Uses noneAccX directly, not rNoneAccX, so no-input slowdown is the same on ground and in
-        // air.
         if (inputX == 0)//玩家没有输入 一直减速直至停住
         {
             // Values smaller than one step snap to zero so speed doesn't oscillate around it.
-            if (speedX > -1 * noneAccX && speedX < noneAccX)
+            if (speedX > -1 * rNoneAccX && speedX < rNoneAccX)
             {
                 speedX = 0;
 
             }
-            else if (speedX >= noneAccX)
+            else if (speedX >= rNoneAccX)
             {
-                speedX -= noneAccX;
+                speedX -= rNoneAccX;
             }
-            else if (speedX <= -1 * noneAccX)
+            else if (speedX <= -1 * rNoneAccX)
             {
-                speedX += noneAccX;
+                speedX += rNoneAccX;
             }
         }
         else if (inputX > 0)//玩家朝右按
