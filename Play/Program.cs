@@ -42,8 +42,6 @@ while (!Application.isQuitRequested && (line = Console.ReadLine()) != null)
         Engine.Frame();
         frame++;
     }
-    Input.horizontal = 0;
-    Input.jump = false;
     Console.WriteLine(State());
 }
 if (Application.isQuitRequested)
