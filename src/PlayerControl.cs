@@ -275,7 +275,7 @@ public class PlayerControl : MonoBehaviour
             {
                 // Snaps to the limit when one more step would overshoot, e.g. speedY -3, limit -4,
                 // rAccY 2 gives -4 rather than -5.
-                if (speedY >= rLimitSpeedY - rAccY && speedY <= rLimitSpeedY)
+                if (speedY >= rLimitSpeedY - rAccY && speedY <= rLimitSpeedY + rAccY)
                 {
                     speedY = rLimitSpeedY;
                 }
@@ -467,10 +467,11 @@ public class PlayerControl : MonoBehaviour
                 }
 
             }
-            // Hitting a ceiling ends the jump so gravity takes over.
+            // Hitting a ceiling ends the jump, a spring jump too, so gravity takes over.
             if (normal.y < -0.9)
             {
                 isJumping = false;
+                isSpJumping = false;
 
                 if(speedY > 0)
                 {
@@ -508,6 +509,7 @@ public class PlayerControl : MonoBehaviour
                 else if (normal.y < -0.9)
                 {
                     isJumping = false;
+                    isSpJumping = false;
 
                     if (speedY > 0)
                     {

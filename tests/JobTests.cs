@@ -64,8 +64,8 @@ public class JobTests
         }
         Assert.True(pc.isGliding);
         Assert.Equal(-2, pc.speedY);
-        // From -1.75 one glideAccY step passes the limit; the next step snaps back to it.
-        Assert.Equal(-2.125f, slowest);
+        // From -1.75 one glideAccY step would pass the limit, so it snaps to it.
+        Assert.Equal(-2, slowest);
         // Running speed above glideLimitSpeedX has decayed to it.
         Assert.Equal(3, pc.speedX);
         Game.Step(2);
@@ -123,6 +123,18 @@ public class JobTests
 
         Game.Step(1, 0, false, KeyCode.R);
         Assert.True(Game.Anim("Spring").GetBool("IsExist"));
+
+        // A ceiling that ends the spring jump early ends the spring state too: the next jump is plain.
+        pc = Game.Land(1);
+        GameObject ceiling = new GameObject("Ceiling");
+        ceiling.tag = "Wall";
+        ceiling.transform.position = new Vector3(5, 4, 0);
+        ceiling.AddComponent<BoxCollider2D>().size = new Vector2(4, 1);
+        Game.Step(45, 1);
+        Game.Step(60);
+        Assert.True(pc.isOnGround);
+        Game.Step(2, 0, true);
+        Assert.Equal(10, pc.speedY);
     }
 
     [Fact]
