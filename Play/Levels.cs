@@ -103,7 +103,7 @@ public static class Levels
         return icon.AddComponent<Animator>();
     }
 
-    private static GameObject Box(string name, string tag, float x, float y, float width, float height, bool isTrigger)
+    public static GameObject Box(string name, string tag, float x, float y, float width, float height, bool isTrigger)
     {
         GameObject box = new GameObject(name);
         box.tag = tag;

@@ -126,10 +126,7 @@ public class JobTests
 
         // A ceiling that ends the spring jump early ends the spring state too: the next jump is plain.
         pc = Game.Land(1);
-        GameObject ceiling = new GameObject("Ceiling");
-        ceiling.tag = "Wall";
-        ceiling.transform.position = new Vector3(5, 4, 0);
-        ceiling.AddComponent<BoxCollider2D>().size = new Vector2(4, 1);
+        Levels.Box("Ceiling", "Wall", 5, 4, 4, 1, false);
         Game.Step(45, 1);
         Game.Step(60);
         Assert.True(pc.isOnGround);
