@@ -7,7 +7,7 @@ using UnityEngine;
 public class FeatherIconControl : MonoBehaviour
 {
     private int jumpTimes;
-    private bool tempCount = true;
+    private bool isFirstEmptyPress = true;
 
     public Transform bird;
     public PlayerControl pc;
@@ -36,17 +36,17 @@ public class FeatherIconControl : MonoBehaviour
             {
                 // The first press that reaches zero is skipped, since that press may be the one
                 // that spent the last jump; later presses at zero show the cue.
-                if (!tempCount)
+                if (!isFirstEmptyPress)
                 {
                     no.SetTrigger("NoTrigger");
                 }
-                tempCount = false;
+                isFirstEmptyPress = false;
             }
         }
         else if (jumpTimes == 1)
         {
             // Re-arming here means after a refill the next empty press is again skipped once.
-            tempCount = true;
+            isFirstEmptyPress = true;
             icon1.SetBool("IsHave", true);
             icon2.SetBool("IsHave", false);
             icon3.SetBool("IsHave", false);
