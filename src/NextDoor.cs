@@ -36,13 +36,13 @@ public class NextDoor : MonoBehaviour
 
     public void LoadNextScene()
     {
-        // Build index of the next scene; the last scene quits instead of wrapping.
-        int activeScene = SceneManager.GetActiveScene().buildIndex + 1;
+        // The last scene quits instead of wrapping.
+        int nextSceneIndex = SceneManager.GetActiveScene().buildIndex + 1;
         //判断后续是否还有场景
-        if (activeScene < SceneManager.sceneCountInBuildSettings)
+        if (nextSceneIndex < SceneManager.sceneCountInBuildSettings)
         {
             //加载下一个场景
-            SceneManager.LoadScene(activeScene);
+            SceneManager.LoadScene(nextSceneIndex);
         }
         else
         {
